@@ -80,6 +80,20 @@ public class MenuMangarer_ColorBlocks : MonoBehaviour
         Space = GameObject.FindWithTag("Space").GetComponent<Renderer>();
         #endregion
 
+        #region // Controle levels spawn
+        // A stored level index past the end of Levels wraps to 0 and is saved, so play loops back
+        // to the first level after the last.
+        if (Levels.Length > PlayerPrefs.GetInt("LvlNum"))
+        {
+            Levels[PlayerPrefs.GetInt("LvlNum")].gameObject.SetActive(true);
+        }
+        else
+        {
+            PlayerPrefs.SetInt("LvlNum", 0);
+            Levels[PlayerPrefs.GetInt("LvlNum")].gameObject.SetActive(true);
+        }
+        #endregion
+
         #region chest Box
         ChestBoxPanel = GameObject.Find("ChestBox Panel").GetComponent<Animator>();
         // Start looks up eleven chest animators by name, Chest_0 through Chest_10. Each of these
@@ -116,20 +130,6 @@ public class MenuMangarer_ColorBlocks : MonoBehaviour
         #region // Control and update the player's score
         Chest_score_txt.text = ShopPanel_Score_txt.text = Score_txt.text = PlayerPrefs.GetInt("score").ToString();
         Chest_keynumber_txt.text = KeyNumber_txt.text = PlayerPrefs.GetInt("keyno").ToString();
-        #endregion
-
-        #region // Controle levels spawn
-        // A stored level index past the end of Levels wraps to 0 and is saved, so play loops back
-        // to the first level after the last.
-        if (Levels.Length > PlayerPrefs.GetInt("LvlNum"))
-        {
-            Levels[PlayerPrefs.GetInt("LvlNum")].gameObject.SetActive(true);
-        }
-        else
-        {
-            PlayerPrefs.SetInt("LvlNum", 0);
-            Levels[PlayerPrefs.GetInt("LvlNum")].gameObject.SetActive(true);
-        }
         #endregion
 
         #region // update level number irn Ui
@@ -605,7 +605,7 @@ public class MenuMangarer_ColorBlocks : MonoBehaviour
     }
     public void pattern_6()
     {
-        if (PlayerPrefs.GetInt("score") >= 350)
+        if (PlayerPrefs.GetInt("score") >= 500)
         {
             RoadElements[0].material.SetTexture("_MainTex", RoadSkins[5]);
             PlayerPrefs.SetInt("skin", 5);
