@@ -18,6 +18,9 @@ public class ChestTests
         Assert.Equal(2, PlayerPrefs.GetInt("keyno"));
         Assert.True(GameObject.Find("Coins"));
         Assert.False(FramesOpen);
+        Game.Tap("Chest_Frame_1");
+        Assert.Null(Game.Get<Animator>("Chest_1").state);
+        Assert.Equal(2, PlayerPrefs.GetInt("keyno"));
         Host.Wait(2);
         Assert.InRange(int.Parse(GameObject.Find("ChestScore").GetComponent<TextMesh>().text), 6, score - 1);
         Host.Wait(0.5f);

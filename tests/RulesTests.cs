@@ -26,4 +26,32 @@ public class RulesTests
         Assert.Equal("Chest Panel_open", Game.Get<Animator>("ChestBox Panel").state);
         Assert.False(GameObject.Find("MainMenu"));
     }
+
+    [Fact]
+    public void Finish_runs_once_and_keys_stay_at_three()
+    {
+        Game.StartRun();
+        PlayerPrefs.SetInt("keyno", 3);
+        Game.Finish();
+        Assert.Equal(3, PlayerPrefs.GetInt("keyno"));
+        Host.Wait(1);
+        Game.Child("FinishLine").transform.position = Game.Ball.transform.position;
+        Host.Wait(0.1f);
+        Assert.Equal(50, PlayerPrefs.GetInt("score"));
+        Assert.Equal(1, PlayerPrefs.GetInt("LvlNum"));
+    }
+
+    [Fact]
+    public void Singletons_keep_one_instance()
+    {
+        Assert.Same(Singleton<System.Text.StringBuilder>.Get(), Singleton<System.Text.StringBuilder>.Get());
+        Game.Launch();
+        var ads = Object.FindObjectOfType<AdManager>();
+        Assert.Same(ads, AdManager.Instance);
+        Assert.Same(ads, SingletonMonoBehaviour<AdManager>.Get());
+        AdManager.Destroy();
+        Host.Wait(0.05f);
+        Assert.False(ads);
+        Assert.True(AdManager.Instance == null);
+    }
 }

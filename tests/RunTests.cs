@@ -32,6 +32,8 @@ public class RunTests
         Game.Drag(Vector3.zero, new Vector3(20, 0, 0));
         Host.Wait(0.8f);
         Assert.Equal(5.5f, Game.Ball.transform.position.x, 2);
+        Game.Child("Block").transform.position = Game.Ball.transform.position;
+        Host.Wait(0.1f);
         Assert.True(Game.Menu.GameStateOn);
     }
 
