@@ -17,11 +17,10 @@ namespace UnityEngine
         public Vector3 velocity { get; set; }
         public bool isKinematic { get; set; }
         public RigidbodyConstraints constraints { get; set; }
-        public float mass { get; set; } = 1;
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
-            if (!isKinematic) velocity += force / mass * Time.fixedDeltaTime;
+            if (!isKinematic) velocity += force * Time.fixedDeltaTime;
         }
 
         // The push falls off with distance; the upwards modifier moves its centre down, so the
@@ -39,8 +38,7 @@ namespace UnityEngine
 
     public abstract class Collider : Component
     {
-        bool isEnabled = true;
-        public bool enabled { get => isEnabled; set => isEnabled = value; }
+        public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
 
         internal abstract void Bounds(out Vector3 min, out Vector3 max);
@@ -96,7 +94,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public float distance { get; internal set; }
     }
 
     public static class Physics
@@ -159,7 +156,7 @@ namespace UnityEngine
                     far = Math.Min(far, Math.Max(t1, t2));
                     miss = near > far;
                 }
-                if (!miss && near < best) { best = near; hitInfo = new RaycastHit { collider = c, distance = near }; }
+                if (!miss && near < best) { best = near; hitInfo = new RaycastHit { collider = c }; }
             }
             return hitInfo.collider != null;
         }

@@ -171,7 +171,6 @@ namespace UnityEngine
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float time => (float)scaled;
         public static float deltaTime => PlayerLoop.inFixed ? fixedDeltaTime : (float)frame * timeScale;
-        public static float unscaledTime => (float)unscaled;
 
         internal static void Advance(double seconds) { frame = seconds; unscaled += seconds; scaled += seconds * timeScale; }
         internal static void Reset() { scaled = unscaled = frame = 0; timeScale = 1; fixedDeltaTime = 0.02f; }

@@ -17,7 +17,6 @@ namespace UnityEngine
         public Material(Material source) { color = source.color; mainTexture = source.mainTexture; colors = new Dictionary<int, Color>(source.colors); }
 
         public void SetColor(int nameID, Color value) => colors[nameID] = value;
-        public Color GetColor(int nameID) => colors.TryGetValue(nameID, out var c) ? c : default;
 
         public void SetTexture(string name, Texture value)
         {
@@ -101,7 +100,7 @@ namespace UnityEngine
         static float Tan => (float)Math.Tan(Math.PI / 6);
         static float Aspect => Screen.width / (float)Screen.height;
 
-        public static Camera main => Object.FindObjectOfType<Camera>() is Camera c && c.CompareTag("MainCamera") ? c : null;
+        public static Camera main => System.Linq.Enumerable.FirstOrDefault(Object.FindObjectsOfType<Camera>(), c => c.CompareTag("MainCamera"));
 
         public Ray ScreenPointToRay(Vector3 pos)
         {
