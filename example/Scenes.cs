@@ -274,8 +274,10 @@ public static class Scenes
         Block(level, "againstplayer", 3, 16).AddComponent<rotate>().distance = 10;
         Block(level, "Player", -3, 16, false).AddComponent<carryboxsett>().ChangeConstraints = true;
         Block(level, "againstplayer", 4, 22).AddComponent<MakeMeMove>();
-        Block(level, "Player", 2, 26).AddComponent<tranlate_LR>().LeftRight = true;
-        Set(level.GetChild(level.childCount - 1).GetComponent<tranlate_LR>(), "speed", 2f, "RL", 4f);
+        var leftRight = Block(level, "Player", 2, 26).AddComponent<tranlate_LR>();
+        leftRight.LeftRight = true;
+        Set(leftRight, "speed", 2f);
+        Set(leftRight, "RL", 4f);
         Block(level, "Player", -2, 30).AddComponent<AddWaveMove>();
 
         var trigger = Part(level, "TrapTrigger", "Untagged", 0, new Vector3(0, 1, 34), new Vector3(2, 2, 1));
@@ -338,11 +340,6 @@ public static class Scenes
     }
 
     // Inspector values of private serialized fields.
-    static void Set(object target, string field, object value, string field2, object value2)
-    {
-        var type = target.GetType();
-        var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
-        type.GetField(field, flags).SetValue(target, value);
-        type.GetField(field2, flags).SetValue(target, value2);
-    }
+    static void Set(object target, string field, object value) =>
+        target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
 }

@@ -46,8 +46,7 @@ public class AndroidTests
     [Fact]
     public void Android_interface_forwards_to_the_activity()
     {
-        PlayerPrefs.DeleteAll();
-        Host.Start(null);
+        Game.Open(null);
         Assert.False(AndroidInterface.contactUsControl);
         Activity.ContactUs = true;
         var android = AndroidInterface.Get();

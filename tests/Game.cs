@@ -14,12 +14,18 @@ static class Game
     public static GameObject Ball => GameObject.Find("Player");
     public static Transform Level => GameObject.FindWithTag("level").transform;
 
-    // To the menu of ColorBlockBump, with these values saved.
-    public static void Launch(string channel = null, params (string key, int value)[] prefs)
+    // Build index 0, with these values saved.
+    public static void Open(string channel, params (string key, int value)[] prefs)
     {
         PlayerPrefs.DeleteAll();
         foreach (var (key, value) in prefs) PlayerPrefs.SetInt(key, value);
         Host.Start(channel);
+    }
+
+    // To the menu of ColorBlockBump.
+    public static void Launch(string channel = null, params (string key, int value)[] prefs)
+    {
+        Open(channel, prefs);
         Host.Wait(1.5f);
     }
 
@@ -33,7 +39,8 @@ static class Game
     public static string Text(string name) => Get<Text>(name).text;
     public static bool Shown(string name) => Get<CanvasGroup>(name).alpha > 0;
     public static void Tap(string name) => Assert.Equal("", Host.Tap(name));
-    public static GameObject Child(string name) => Enumerable.Range(0, Level.childCount).Select(Level.GetChild).First(t => t.name == name).gameObject;
+    public static Transform[] Children => Enumerable.Range(0, Level.childCount).Select(Level.GetChild).ToArray();
+    public static GameObject Child(string name) => Children.First(t => t.name == name).gameObject;
 
     // Plays frames until the condition holds, for at most that many seconds.
     public static void Until(Func<bool> condition, float seconds = 15)

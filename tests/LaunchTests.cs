@@ -8,9 +8,7 @@ public class LaunchTests
     [Fact]
     public void Launch_goes_through_loading_to_the_menu_of_the_stored_level()
     {
-        PlayerPrefs.DeleteAll();
-        foreach (var (key, value) in new[] { ("score", 70), ("keyno", 2), ("roadColor", 5), ("WallColor", 5), ("coloredB", 2) }) PlayerPrefs.SetInt(key, value);
-        Host.Start(null);
+        Game.Open(null, ("score", 70), ("keyno", 2), ("roadColor", 5), ("WallColor", 5), ("coloredB", 2));
         Game.Until(() => GameObject.Find("Progressbar"), 1.1f);
         var slider = GameObject.Find("Progressbar").GetComponent<Slider>();
         Game.Until(() => Game.Menu, 1);

@@ -116,7 +116,7 @@ public class ObstacleTests
     public void TrapManager_pushes_the_traps_out_when_the_ball_enters()
     {
         Game.StartRun();
-        var traps = Enumerable.Range(0, Game.Level.childCount).Select(Game.Level.GetChild).Where(t => t.name == "Trap").Select(t => t.GetComponent<Rigidbody>()).OrderBy(t => t.transform.position.x).ToArray();
+        var traps = Game.Children.Where(t => t.name == "Trap").Select(t => t.GetComponent<Rigidbody>()).OrderBy(t => t.transform.position.x).ToArray();
         Game.Until(() => !GameObject.Find("TrapTrigger"), 8);
         Assert.True(traps[0].velocity.x < 0 && traps[1].velocity.x > 0);
         Assert.All(traps, t => Assert.Equal(2, t.gameObject.layer));
