@@ -86,7 +86,7 @@ public static class Host
     public static string Show()
     {
         var s = new StringBuilder();
-        foreach (var go in Roots().SelectMany(Tree).Where(o => o.activeInHierarchy))
+        foreach (var go in UnityEngine.Object.FindObjectsOfType<GameObject>())
         {
             string text = go.GetComponent<Text>()?.text ?? go.GetComponent<TextMesh>()?.text ?? go.GetComponent<TextMeshPro>()?.text;
             if (text != null) s.AppendLine($"{go.name}: \"{text}\"");
@@ -98,9 +98,4 @@ public static class Host
         s.AppendLine($"score {PlayerPrefs.GetInt("score")}, keys {PlayerPrefs.GetInt("keyno")}, level {PlayerPrefs.GetInt("LvlNum") + 1}");
         return s.ToString();
     }
-
-    static GameObject[] Roots() => UnityEngine.Object.FindObjectsOfType<GameObject>().Where(o => o.transform.parent == null).ToArray();
-
-    static System.Collections.Generic.IEnumerable<GameObject> Tree(GameObject go) =>
-        new[] { go }.Concat(Enumerable.Range(0, go.transform.childCount).SelectMany(i => Tree(go.transform.GetChild(i).gameObject)));
 }

@@ -36,9 +36,7 @@ namespace UnityEngine
             fixedTime = 0;
             frameCount = 0;
             quit = false;
-            Input.EndFrame();
-            Input.Release();
-            Input.EndFrame();
+            Input.Reset();
             Physics.touching.Clear();
             SceneManager.Reset();
             Activity.Reset();
@@ -198,6 +196,7 @@ namespace UnityEngine
         public static void Release() { if (held) up = true; held = false; }
         public static void Key(KeyCode key) => keys.Add(key);
         internal static void EndFrame() { down = up = false; keys.Clear(); }
+        internal static void Reset() { EndFrame(); held = false; }
     }
 
     public static class Screen
