@@ -35,6 +35,7 @@ public class AndroidInterface : SingletonMonoBehaviour<AndroidInterface>
 
     public void LoadAd()
     {
+        jo.Call("LoadAd");
     }
 
     public void GameStart()
@@ -54,10 +55,12 @@ public class AndroidInterface : SingletonMonoBehaviour<AndroidInterface>
 
     public void PlayBanner()
     {
+        jo.Call("PlayBanner");
     }
 
     public void PlayNative()
     {
+        jo.Call("PlayNative");
     }
 
     public void PlayAd(System.Action onAdPlayed)

@@ -54,12 +54,14 @@ public class AndroidTests
         Assert.True(AndroidInterface.contactUsControl);
         android.GameStart();
         android.GameFinish();
+        android.PlayBanner();
+        android.PlayNative();
         bool played = false;
         android.PlayAd(() => played = true);
         PlayerLoop.Frame();
         Assert.True(played);
         android.Quit();
-        Assert.Equal(new[] { "ContactUsControl", "ContactUsControl", "GameStart", "GameFinish", "PlayAd", "Quit" }, Activity.Calls.ToArray());
+        Assert.Equal(new[] { "ContactUsControl", "LoadAd", "ContactUsControl", "GameStart", "GameFinish", "PlayBanner", "PlayNative", "PlayAd", "Quit" }, Activity.Calls.ToArray());
         Assert.True(PlayerLoop.quit);
     }
 }
