@@ -59,19 +59,19 @@ public static class Host
         for (int i = 0; i < Math.Round(seconds * 60) && !PlayerLoop.quit; i++) PlayerLoop.Frame();
     }
 
-    // A Button as a touch would: only when it is active, interactable and no CanvasGroup above it
-    // blocks raycasts. Any other object: a touch on its point of the screen.
+    // As a touch would: only when it is active and no CanvasGroup above it blocks raycasts; a Button
+    // when it is interactable. Any other object: a touch on its point of the screen.
     public static string Tap(string name)
     {
         var target = GameObject.Find(name);
         var button = target?.GetComponent<Button>();
         if (target == null) { PlayerLoop.Frame(); return "no active object " + name + "\n"; }
+        bool blocked = false;
+        for (var t = target.transform; t != null; t = t.parent)
+            blocked |= t.GetComponent<CanvasGroup>() is CanvasGroup g && !g.blocksRaycasts;
+        if (blocked || button != null && !button.interactable) { PlayerLoop.Frame(); return name + " can't be tapped\n"; }
         if (button != null)
         {
-            bool blocked = false;
-            for (var t = target.transform; t != null; t = t.parent)
-                blocked |= t.GetComponent<CanvasGroup>() is CanvasGroup g && !g.blocksRaycasts;
-            if (!button.interactable || blocked) { PlayerLoop.Frame(); return name + " can't be tapped\n"; }
             PlayerLoop.Frame(() => button.onClick.Invoke());
             return "";
         }

@@ -146,21 +146,32 @@ public static class Scenes
         var flash = Make<Animator>("Flash Screen", canvas);
         var celebration = Make<ParticleSystem>("Celebration");
 
-        // The chest panel stands in the world, in the upper part of the menu's view.
+        // The chest panel stands in the world: open, in the upper part of the menu's view; closed,
+        // hidden high above it. Each chest holds its frame.
         var chestPanel = Make<Animator>("ChestBox Panel");
         Vector3 InView(float x, float y) => cam.transform.TransformPoint(new Vector3(x, y, 5));
         for (int i = 0; i <= 10; i++)
         {
             var chest = Make("Chest_" + i, chestPanel.transform);
-            chest.AddComponent<Animator>().AddEvent("chest_" + i, "show_the_coins");
+            chest.transform.position = InView(-1.2f + 0.8f * (i % 4), 2.2f - 0.8f * (i / 4));
+            chest.AddComponent<Animator>().AddClip("chest_" + i, () => chest.SendMessage("show_the_coins", null));
             chest.AddComponent<ShowTheCoins>();
-            var frame = Make(i == 0 ? "Chest_Frame" : "Chest_Frame_" + i, chestPanel.transform, "frame");
-            frame.AddComponent<BoxCollider>().size = Vector3.one * 0.5f;
-            frame.transform.position = chest.transform.position = InView(-1.2f + 0.8f * (i % 4), 2.2f - 0.8f * (i / 4));
+            Make(i == 0 ? "Chest_Frame" : "Chest_Frame_" + i, chest.transform, "frame").AddComponent<BoxCollider>().size = Vector3.one * 0.5f;
         }
         var chestScore = Make<TextMesh>("ChestScore", chestPanel.transform);
         var chestKeys = Make<TextMesh>("ChestKeys", chestPanel.transform);
-        Button("ChestClose", canvas, () => m.Chest_Panel_open_close());
+        var closeChests = Button("ChestClose", chestPanel.transform, () => m.Chest_Panel_open_close());
+        closeChests.onClick.AddListener(() => mainMenu.gameObject.SetActive(true));
+        var chestGroup = chestPanel.gameObject.AddComponent<CanvasGroup>();
+        void ChestPose(bool open)
+        {
+            chestPanel.transform.localPosition = open ? Vector3.zero : Vector3.up * 100;
+            chestGroup.alpha = open ? 1 : 0;
+            chestGroup.blocksRaycasts = open;
+        }
+        chestPanel.AddClip("Chest Panel_open", () => ChestPose(true));
+        chestPanel.AddClip("Chest Panel_open_close", () => ChestPose(false));
+        ChestPose(false);
         var coins = Make("Coins", canvas);
         Text("CoinCount", coins.transform);
         coins.SetActive(false);

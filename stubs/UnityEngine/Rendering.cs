@@ -75,16 +75,16 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        readonly Dictionary<string, string> events = new Dictionary<string, string>();
+        readonly Dictionary<string, Action> clips = new Dictionary<string, Action>();
         public string state { get; private set; }
 
-        // Host: the scene's animation event, sent to this object when the state plays.
-        public void AddEvent(string stateName, string methodName) => events[stateName] = methodName;
+        // Host: what the scene's clip for that state does when it plays: its events and its pose.
+        public void AddClip(string stateName, Action clip) => clips[stateName] = clip;
 
         public void Play(string stateName)
         {
             state = stateName;
-            if (events.TryGetValue(stateName, out var method)) gameObject.SendMessage(method, null);
+            if (clips.TryGetValue(stateName, out var clip)) clip();
         }
     }
 
