@@ -86,8 +86,9 @@ public class BallManager : MonoBehaviour
                 transform.GetChild(0).parent = null;
             }
 
-            // Every child from index 1 up must carry a ParticleSystem, or Stop throws on null.
-            for (int i = 1; i < transform.childCount; i++)
+            // Every child after child 0 must carry a ParticleSystem, or Stop throws on null. Once
+            // child 0 is detached, they start at index 0.
+            for (int i = other.collider.CompareTag("trap") ? 1 : 0; i < transform.childCount; i++)
             {
                 transform.GetChild(i).GetComponent<ParticleSystem>().Stop();
             }

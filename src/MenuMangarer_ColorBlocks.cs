@@ -120,6 +120,7 @@ public class MenuMangarer_ColorBlocks : MonoBehaviour
             Snd_vib_btn[0].Play("On_scrollBtn");
         else
             Snd_vib_btn[0].Play("On_scrollBtn_off");
+        bgm.mute = PlayerPrefs.GetInt("snd") == 1;
 
         if (PlayerPrefs.GetInt("vib") == 1)
             Snd_vib_btn[1].Play("On_scrollBtn");

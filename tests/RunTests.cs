@@ -41,12 +41,14 @@ public class RunTests
     public void Block_of_another_colour_ends_the_run()
     {
         Game.StartRun();
+        var trail = Game.Menu.Player.GetChild(1).GetComponent<ParticleSystem>();
+        trail.Play();
         Game.Drag(Vector3.zero, new Vector3(3, 0, 0));
         Game.Until(() => !Game.Menu.GameStateOn, 3);
         var ball = Game.Ball;
         Assert.False(ball.GetComponent<Renderer>().enabled);
         Assert.Null(GameObject.Find("Pieces").transform.parent);
-        Assert.False(Game.Menu.Player.GetChild(1).GetComponent<ParticleSystem>().isPlaying);
+        Assert.False(trail.isPlaying || Game.Menu.Player.GetChild(1).GetComponent<ParticleSystem>().isPlaying);
         Assert.True(Game.Get<AudioSource>("lose_snd").isPlaying);
         Assert.Equal(1, Handheld.vibrations);
         Assert.Equal("Flash Screen", Game.Get<Animator>("Flash Screen").state);
