@@ -1,15 +1,12 @@
 using UnityEngine;
 using UnityEngine.UI;
-using System;
-using UnityEngine.SceneManagement;
-using System.Runtime.Serialization.Formatters.Binary;
 
 public class ShowTheCoins : MonoBehaviour
 {
    public void show_the_coins()
 	{
 		// Reward is 90 to 149 coins, since the integer Random.Range excludes its upper bound.
-		MenuMangarer_ColorBlocks.MenuMangarer_ColorBlocksCls.ScoreToCount = UnityEngine.Random.Range(90, 150);
+		MenuMangarer_ColorBlocks.MenuMangarer_ColorBlocksCls.ScoreToCount = Random.Range(90, 150);
 		// The score before the reward is kept under "tempscore" so the count-up can run from the
 		// old total to the new one.
 		PlayerPrefs.SetInt("tempscore", PlayerPrefs.GetInt("score"));

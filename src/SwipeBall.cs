@@ -1,7 +1,4 @@
 using UnityEngine;
-using System;
-using UnityEngine.SceneManagement;
-using System.Runtime.Serialization.Formatters.Binary;
 
 public class SwipeBall : MonoBehaviour {
     // Start is called before the first frame update
