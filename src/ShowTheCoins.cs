@@ -17,9 +17,7 @@ public class ShowTheCoins : MonoBehaviour
 		MenuMangarer_ColorBlocks.MenuMangarer_ColorBlocksCls.Coins.transform.GetChild(0).GetComponent<Text>().text = MenuMangarer_ColorBlocks.MenuMangarer_ColorBlocksCls.ScoreToCount.ToString();
 		MenuMangarer_ColorBlocks.MenuMangarer_ColorBlocksCls.Coins.SetActive(true);
 		StartCoroutine(MenuMangarer_ColorBlocks.MenuMangarer_ColorBlocksCls.CountScore());
-		{
-			MenuMangarer_ColorBlocks.MenuMangarer_ColorBlocksCls.Chest_keynumber_txt.text = MenuMangarer_ColorBlocks.MenuMangarer_ColorBlocksCls.KeyNumber_txt.text = PlayerPrefs.GetInt("keyno").ToString();
-		}
+		MenuMangarer_ColorBlocks.MenuMangarer_ColorBlocksCls.Chest_keynumber_txt.text = MenuMangarer_ColorBlocks.MenuMangarer_ColorBlocksCls.KeyNumber_txt.text = PlayerPrefs.GetInt("keyno").ToString();
 		// The chest hides at 2.5 s, after the coin count has had time to show; the panel closes a
 		// second later only when the last key is used.
 		Invoke("close_the_Chest", 2.5f);
@@ -36,13 +34,9 @@ public class ShowTheCoins : MonoBehaviour
 	{
 		MenuMangarer_ColorBlocks.MenuMangarer_ColorBlocksCls.ChestBoxPanel.Play("Chest Panel_open_close");
 		MenuMangarer_ColorBlocks.MenuMangarer_ColorBlocksCls.UiElemets[0].SetActive(true);
-		{
-			MenuMangarer_ColorBlocks.MenuMangarer_ColorBlocksCls.Chest_score_txt.text = MenuMangarer_ColorBlocks.MenuMangarer_ColorBlocksCls.Score_txt.text = PlayerPrefs.GetInt("score").ToString();
-			MenuMangarer_ColorBlocks.MenuMangarer_ColorBlocksCls.ShopPanel_Score_txt.text = PlayerPrefs.GetInt("score").ToString();
-		}
-		{
-			MenuMangarer_ColorBlocks.MenuMangarer_ColorBlocksCls.Chest_keynumber_txt.text = MenuMangarer_ColorBlocks.MenuMangarer_ColorBlocksCls.KeyNumber_txt.text = PlayerPrefs.GetInt("keyno").ToString();
-		}
+		MenuMangarer_ColorBlocks.MenuMangarer_ColorBlocksCls.Chest_score_txt.text = MenuMangarer_ColorBlocks.MenuMangarer_ColorBlocksCls.Score_txt.text = PlayerPrefs.GetInt("score").ToString();
+		MenuMangarer_ColorBlocks.MenuMangarer_ColorBlocksCls.ShopPanel_Score_txt.text = PlayerPrefs.GetInt("score").ToString();
+		MenuMangarer_ColorBlocks.MenuMangarer_ColorBlocksCls.Chest_keynumber_txt.text = MenuMangarer_ColorBlocks.MenuMangarer_ColorBlocksCls.KeyNumber_txt.text = PlayerPrefs.GetInt("keyno").ToString();
 		MenuMangarer_ColorBlocks.MenuMangarer_ColorBlocksCls.LockAndUnlockSkins();
 	}
 	void close_the_Chest()
