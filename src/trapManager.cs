@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 
 public class trapManager : MonoBehaviour {
@@ -30,25 +29,25 @@ public class trapManager : MonoBehaviour {
 			{  
 				// Squared distances are compared to avoid a square root; a DistanceValue of 10
 				// means a 100 threshold.
-				if((Trapobj.ElementAt(i).transform.position - transform.position).sqrMagnitude < DistanceValue*DistanceValue && Trapobj.ElementAt(i).layer == 11)
+				if((Trapobj[i].transform.position - transform.position).sqrMagnitude < DistanceValue*DistanceValue && Trapobj[i].layer == 11)
 				{
 					if(!attract)
 					{
 						// Repel pushes a trap outward toward its own side of the road; attract
 						// pushes it toward the centre line.
-						if(Trapobj.ElementAt(i).transform.position.x<0)
-							Trapobj.ElementAt(i).GetComponent<Rigidbody>().AddForce(Vector3.left*ForceAmount, ForceMode.Force);
-						else Trapobj.ElementAt(i).GetComponent<Rigidbody>().AddForce(Vector3.right*ForceAmount, ForceMode.Force);
+						if(Trapobj[i].transform.position.x<0)
+							Trapobj[i].GetComponent<Rigidbody>().AddForce(Vector3.left*ForceAmount, ForceMode.Force);
+						else Trapobj[i].GetComponent<Rigidbody>().AddForce(Vector3.right*ForceAmount, ForceMode.Force);
 						
-						Trapobj.ElementAt(i).layer = 2;
+						Trapobj[i].layer = 2;
 					}
 					else
 					{
-						if(Trapobj.ElementAt(i).transform.position.x<0)
-							Trapobj.ElementAt(i).GetComponent<Rigidbody>().AddForce(Vector3.right*ForceAmount, ForceMode.Force);
-						else Trapobj.ElementAt(i).GetComponent<Rigidbody>().AddForce(Vector3.left*ForceAmount, ForceMode.Force);
+						if(Trapobj[i].transform.position.x<0)
+							Trapobj[i].GetComponent<Rigidbody>().AddForce(Vector3.right*ForceAmount, ForceMode.Force);
+						else Trapobj[i].GetComponent<Rigidbody>().AddForce(Vector3.left*ForceAmount, ForceMode.Force);
 						
-						Trapobj.ElementAt(i).layer = 2;
+						Trapobj[i].layer = 2;
 					}
 				
 				}
