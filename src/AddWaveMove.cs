@@ -26,15 +26,13 @@ public class AddWaveMove : MonoBehaviour
 
     public void Update()
     {
-        
-        Vector3 direction = this.transform.position - player.position;
-        if (jump == true)
+        if (jump)
         {
             Timer += Time.deltaTime;
             float transformedHeight = Mathf.Abs(heightY * Mathf.Sin(Speed * Timer));
             // x and y are kept. z is overwritten every frame, which overrides any physics motion
             // on that axis.
-            this.transform.localPosition = new Vector3(this.transform.localPosition.x, this.transform.localPosition.y, -transformedHeight);
+            transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y, -transformedHeight);
         }
     }
 

@@ -106,7 +106,7 @@ public class BallManager : MonoBehaviour
     {
         // The bonus check reads Levels at LvlNum before it is incremented, so LvlNum must be a
         // valid index here.
-        IstageCompleted = MenuMangarer_ColorBlocks.MenuMangarer_ColorBlocksCls.progessoff = true; ;
+        IstageCompleted = MenuMangarer_ColorBlocks.MenuMangarer_ColorBlocksCls.progessoff = true;
         MenuMangarer_ColorBlocks.MenuMangarer_ColorBlocksCls.Speed = 3f;
         MenuMangarer_ColorBlocks.MenuMangarer_ColorBlocksCls.Celebration.Play();
         MenuMangarer_ColorBlocks.MenuMangarer_ColorBlocksCls.GameStateOn = false;

@@ -30,8 +30,7 @@ public class MakeMeMove : MonoBehaviour
 		var magniuted = transform.position - player.transform.position;
 		if (StopWithMagnitude)
 		{
-			// magnitude is never negative, so Abs has no effect.
-			if (Mathf.Abs(magniuted.magnitude) < Distace)
+			if (magniuted.magnitude < Distace)
 			{
 				// The step is per frame, not per second, so sway speed in this mode depends on
 				// frame rate.

@@ -295,8 +295,7 @@ public class MenuMangarer_ColorBlocks : MonoBehaviour
         #endregion
 
         #region Controle Space Color
-        // Multiplying by white leaves the colour unchanged.
-        Space.GetComponent<Renderer>().material.color = PlayerColor[  PlayerPrefs.GetInt("coloredB")] *Color.white;
+        Space.material.color = PlayerColor[PlayerPrefs.GetInt("coloredB")];
         #endregion
 
         #region Controle Player's tail Color
@@ -476,7 +475,6 @@ public class MenuMangarer_ColorBlocks : MonoBehaviour
     /// </summary>
     public void LockAndUnlockSkins()
     {
-        var score = PlayerPrefs.GetInt("score");
         SkinsObj = GameObject.FindGameObjectsWithTag("skin");
         if (PlayerPrefs.GetInt("SkinChosen") == 1 )
         {
@@ -730,7 +728,7 @@ public class MenuMangarer_ColorBlocks : MonoBehaviour
 
     public void Closetips()
     {
-        tips.gameObject.SetActive(false);
+        tips.SetActive(false);
     }
 
 }

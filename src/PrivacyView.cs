@@ -11,7 +11,6 @@ public class PrivacyView : MonoBehaviour
     {
         if (Screen.width < Screen.height)
         {
-            GetComponent<RectTransform>();
             content = transform.Find("popup/scrollview/viewport/text").GetComponent<RectTransform>();
         }
 

@@ -77,7 +77,7 @@ public class SwipeBall : MonoBehaviour {
         // along its forward axis and the ball creeps on at ForwardSpeed.
         if(BallManager.BallManagerClass.IstageCompleted){
             BallRb.velocity = Vector3.zero;
-            CurrentLevel.transform.Translate(CurrentLevel.transform.forward * 1f * Time.deltaTime);
+            CurrentLevel.transform.Translate(CurrentLevel.transform.forward * Time.deltaTime);
             BallRb.MovePosition(transform.position + transform.forward * ForwardSpeed * Time.fixedDeltaTime);
             return;
         }
