@@ -27,10 +27,10 @@ public class MakeMeMove : MonoBehaviour
 	{
 		// Offsets always start from the initial local position, so sway never drifts.
 		var position = startPos;
-		var magniuted = transform.position - player.transform.position;
+		var offsetFromPlayer = transform.position - player.transform.position;
 		if (StopWithMagnitude)
 		{
-			if (magniuted.magnitude < Distace)
+			if (offsetFromPlayer.magnitude < Distace)
 			{
 				// The step is per frame, not per second, so sway speed in this mode depends on
 				// frame rate.
