@@ -19,7 +19,7 @@ public class MenuMangarer_ColorBlocks : MonoBehaviour
     /// </summary>
     private static readonly int EmissionColor = Shader.PropertyToID("_EmissionColor");
 
-    #region // // // Declrations // // // // // // // // // // // // // // // // // // //
+    #region // // // Declarations // // // // // // // // // // // // // // // // // // //
 
     [Header("Particles")] [FormerlySerializedAs("Celeberation")]
     public ParticleSystem Celebration;
@@ -132,7 +132,7 @@ public class MenuMangarer_ColorBlocks : MonoBehaviour
         Chest_keynumber_txt.text = KeyNumber_txt.text = PlayerPrefs.GetInt("keyno").ToString();
         #endregion
 
-        #region // update level number irn Ui
+        #region // update level number in UI
         UiElemets[3].GetComponent<Text>().text = (PlayerPrefs.GetInt("LvlNum") + 1).ToString();
         #endregion
 
@@ -152,7 +152,7 @@ public class MenuMangarer_ColorBlocks : MonoBehaviour
             RoadElements[0].transform.GetChild(0).GetChild(2).GetComponent<TextMeshPro>().text = "关卡 " + (PlayerPrefs.GetInt("LvlNum") + 1);
             #endregion
 
-        #region Controle Scinario collor 
+        #region Controle Scenario color
 
         // The road and wall colours shown now use the stored indices, and the indices are then
         // advanced for the next launch. They cycle 0..5, so RoadColor and WallColor need at least
@@ -235,7 +235,7 @@ public class MenuMangarer_ColorBlocks : MonoBehaviour
             }
             #endregion
         }
-        #region Controle Update Blocks's colot in each level
+        #region Controle Update Blocks' color in each level
 
         // The block palette advances only when the saved "NxtLvl" name equals the current level's
         // name. It cycles 0..5 like the road colours, so AgainstBlockColor and PlayerColor need at
@@ -311,7 +311,7 @@ public class MenuMangarer_ColorBlocks : MonoBehaviour
 
         #endregion
 
-        #region Controle Path prgress Distancem
+        #region Controle Path progress distance
         // dis is the starting distance to the finish. Update divides the current distance by it to
         // get progress. For example, a start of 100 and a current distance of 25 give 1 - 0.25 =
         // 0.75.
@@ -493,7 +493,7 @@ public class MenuMangarer_ColorBlocks : MonoBehaviour
         RoadElements[0].material.mainTexture = null; // reset diffuse texture
     }
 
-    #region siikns
+    #region skins
     /// <summary>
     /// Selecting a skin always needs score at or above its price. The price is deducted only the
     /// first time, when the owned flag "skin_0" is still 0. Later selections of an owned skin are
